@@ -27,6 +27,14 @@ namespace LCC2
         public unsafe CollectionLicenseGUIController(LicenseGUIMainFormController inLicenseGUIMainFormController, LicenseDescription* inThisLicense, bool inIsThisLicenseActivated)
             : base(inLicenseGUIMainFormController, inThisLicense, inIsThisLicenseActivated)
         {
+            this.m_AmountOfElements = inThisLicense->amountOfElements;
+            this.m_Elements = new string[this.m_AmountOfElements];
+            for (uint lCounter = 0; lCounter < this.m_AmountOfElements; lCounter++)
+                this.m_Elements[lCounter] = new string(inThisLicense->elements[lCounter]);
+            this.m_CollectionLicenseUnderlayImageRounding = (Image)LCC2WinResourceManager.getObject("CollectionLicenseUnderlayImageRounding");
+            this.m_CollectionLicenseUnderlayImageMainbar = (Image)LCC2WinResourceManager.getObject("CollectionLicenseUnderlayImageMainbar");
+            this.Resize += new EventHandler(this.event_Resize);
+            this.Height = (int)this.getControlHeight();
         }
 
         /// <summary>

@@ -59,8 +59,8 @@ namespace LCC2
                 }
 
                 lSlushColor = Color.LightGray;
-                // Line starts on the last pixel row of the bitmap.
-                lDrawGraphics.DrawLine(new Pen(lSlushColor), 0, lHeight - 1, this.m_LicenseGUIController.Width, this.m_LicenseGUIController.Height);
+                // Line runs along the last pixel row of the bitmap.
+                lDrawGraphics.DrawLine(new Pen(lSlushColor), 0, lHeight - 1, this.m_LicenseGUIController.Width, lHeight - 1);
                 // /BackgroundImg (re-)drawing
             }
 

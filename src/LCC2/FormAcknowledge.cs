@@ -128,6 +128,16 @@ namespace LCC2
 		}
 		
 		/// <summary>
+		/// Only the guided activation lets the user step back from an acknowledgement, so Cancel is
+		/// shown in that mode alone.
+		/// </summary>
+		private void InitializeCancelButton(Boolean inGuidedActivationMode)
+		{
+            buttonCancel.Text    = "Cancel";
+            buttonCancel.Visible = inGuidedActivationMode;
+		}
+		
+		/// <summary>
 		/// Keeps Cancel to the left of the auto-sized OK button with a 10-pixel gap: with OK at
 		/// x=368 and Cancel 75 wide, Cancel moves to x=283.
 		/// </summary>

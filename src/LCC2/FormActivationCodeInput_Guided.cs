@@ -19,8 +19,7 @@ namespace LCC2
 				private System.Windows.Forms.Button buttonOk;
 
         /// <summary>
-        /// Holds null from construction; nothing shown here assigns it, so ValidTargetDevice
-        /// returns null unless another part of this class sets it.
+        /// Holds null until the user has chosen the target eLicenser in buttonOk_Click.
         /// </summary>
         private unsafe ELicenserDescription* m_ValidTargetDevice;
 				private string m_ActivationCode;
@@ -116,6 +115,105 @@ namespace LCC2
 				private void event_Load(System.Object sender, System.EventArgs e)
 				{
 						Module1.dmx(true, false);
+				}
+
+				private void event_Shown(System.Object sender, System.EventArgs e)
+				{
+						fillFormFromFacade(false);
+						AC = m_ActivationCode;
+						this.maskedTextBoxAC.Focus();
+				}
+
+				/// <summary>
+				/// Continue needs a complete code of 32 letters or digits, and no code being resolved.
+				/// </summary>
+				protected sealed override void maskedTextBoxAC_TextChanged(object sender, System.EventArgs e)
+				{
+						this.buttonOk.Enabled = !this.m_InputLock && this.maskedTextBoxAC.MaskCompleted;
+				}
+
+				protected sealed override unsafe void errorOccuredWhileSolving(LCC2Exception* inException, LicenseDescription* inLicenseDescription)
+				{
+						setLicenseDescription_DoGUIStuff(inLicenseDescription);
+						setText(new string(inException->message));
+						NativeFunctions.deleteException(inException);
+				}
+
+				/// <summary>
+				/// Shows inLicenseDescription in the license panel; null empties it.
+				/// </summary>
+				private unsafe void setLicenseDescription_DoGUIStuff(LicenseDescription* inLicenseDescription)
+				{
+						this.m_LicenseDescription = inLicenseDescription;
+						if (this.m_ActualLicenseGUIController != null)
+						{
+								this.panelLicense.Controls.Remove(this.m_ActualLicenseGUIController);
+								this.m_ActualLicenseGUIController.Dispose();
+								this.m_ActualLicenseGUIController = null;
+						}
+						if (inLicenseDescription == null)
+								return;
+
+						if (inLicenseDescription->amountOfElements > 0)
+								this.m_ActualLicenseGUIController = new CollectionLicenseGUIController(null, inLicenseDescription, inLicenseDescription->activated);
+						else
+								this.m_ActualLicenseGUIController = new LicenseGUIController(null, inLicenseDescription, inLicenseDescription->activated);
+						this.m_ActualLicenseGUIController.Width = this.panelLicense.ClientSize.Width;
+						this.panelLicense.Controls.Add(this.m_ActualLicenseGUIController);
+				}
+
+				/// <summary>
+				/// Fills the texts for the dialog's state: a code to enter, or a license whose target
+				/// eLicenser is chosen next.
+				/// </summary>
+				private unsafe void fillFormFromFacade(bool inEnableContinueButton)
+				{
+						this.Text = "Activation Code";
+						setACBoxText("Activation Code");
+						setOkButtonText("Continue");
+						setCancelButtonText("Cancel");
+						setIconID("1060");
+						if (this.m_LicenseDescription == null)
+								setText("Enter the activation code of your license (32 letters or digits) and press Continue.");
+						else
+								setText("The activation code belongs to the license below. Press Continue to choose the eLicenser that will hold it.");
+						this.buttonOk.Enabled = inEnableContinueButton;
+				}
+
+				/// <summary>
+				/// Continue resolves the code with a progress window; once a license is known it lets the
+				/// user choose the target eLicenser instead.
+				/// </summary>
+				private unsafe void buttonOk_Click(System.Object sender, System.EventArgs e)
+				{
+						if (this.m_LicenseDescription == null)
+						{
+								SetActivationCode(false, false);
+								this.buttonOk.Enabled = false;
+								FormProgress lFormProgress = new FormProgress("Activation Code");
+								lFormProgress.setParent(this);
+								// The worker calls into the progress window, so its handle must exist first.
+								IntPtr lHandle = lFormProgress.Handle;
+								LCC2Facade.resolveActivationCode(this, lFormProgress, AC);
+								lFormProgress.ShowDialog(this);
+								lFormProgress.Dispose();
+								return;
+						}
+
+						FormSelectELicenser lFormSelectELicenser = new FormSelectELicenser(this.m_LicenseDescription, true, ELicenserListGUIController_WhatToSelect.kELicenserListGUIController_WhatToSelectELicenser);
+						lFormSelectELicenser.setTitle("Choose the eLicenser");
+						lFormSelectELicenser.setText("Choose the activated eLicenser that will hold the license.");
+						lFormSelectELicenser.setOkButtonText("OK");
+						lFormSelectELicenser.setCancelButtonText("Cancel");
+						lFormSelectELicenser.setIconID("1060");
+						lFormSelectELicenser.ShowDialog(this);
+						if (!lFormSelectELicenser.hasBeenCanceled())
+						{
+								this.m_ValidTargetDevice = lFormSelectELicenser.getSelectedELicenserDescription();
+								this.m_Canceled = false;
+								Close();
+						}
+						lFormSelectELicenser.Dispose();
 				}
 
 				// --------------------------------------------

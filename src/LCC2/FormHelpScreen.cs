@@ -34,13 +34,16 @@ namespace LCC2
 
         void ownInitializeComponent()
         {
+            this.Text = "Help";
+            this.checkBoxShowAlways.Text = "Show this help at every start";
+            this.buttonClose.Text = "Close";
+            this.richTextBoxHelp.Text = (string)LCC2WinResourceManager.getObject("HelpText");
+            loadShouldShowAlwaysState();
         }
 
         public bool shouldShow()
         {
-            // This returns the current checkbox state, not the stored setting.
-            // loadShouldShowAlwaysState is not called here, so the designer default of checked
-            // applies.
+            // The checkbox holds the saved choice, loaded by ownInitializeComponent.
             return this.checkBoxShowAlways.Checked;
         }
         private void event_ButtonClose_Click(object sender, EventArgs e)

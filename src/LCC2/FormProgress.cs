@@ -160,12 +160,11 @@ namespace LCC2
 		}
 		
         /// <summary>
-        /// Maps a process type to a resource ID for the icon; an empty string means no icon. It
-        /// switches on the stored type, not on the argument.
+        /// Maps a process type to a resource ID for the icon; an empty string means no icon.
         /// </summary>
         protected string getIconForProcess(LCCProcessType inLCCProcessType)
 		{
-			switch (m_LCCProcessType)
+			switch (inLCCProcessType)
 			{
 				case LCCProcessType.kLCCProcessTypeFindTrusted:
 				{
@@ -255,6 +254,42 @@ namespace LCC2
 		}
 
 		unsafe private delegate void SetLCCProcessCallbackSteppingInfoDelegateType(LCCProcessCallbackSteppingInfo * inLCCProcessCallbackSteppingInfo, LCC2Exception * inException, Boolean inStarted, Boolean inFinish, Boolean inError);
+
+		/// <summary>
+		/// Callable from the worker thread once the window handle exists. It waits until the UI
+		/// thread has shown the step, so the worker's structs stay valid for the call.
+		/// </summary>
+		unsafe public void setLCCProcessCallbackSteppingInfoDelegator(LCCProcessCallbackSteppingInfo * inLCCProcessCallbackSteppingInfo, LCC2Exception * inException, Boolean inStarted, Boolean inFinish, Boolean inError)
+		{
+			this.Invoke(m_SetLCCProcessCallbackSteppingInfoDelegateType, new object[] { (IntPtr) inLCCProcessCallbackSteppingInfo, (IntPtr) inException, inStarted, inFinish, inError });
+		}
+		
+		/// <summary>
+		/// Shows one step; the first step sets the process type and its icon. On finish the error's
+		/// message (if any) replaces the text, Close is enabled and the parent is told.
+		/// </summary>
+		unsafe private void setLCCProcessCallbackSteppingInfo(LCCProcessCallbackSteppingInfo * inLCCProcessCallbackSteppingInfo, LCC2Exception * inException, Boolean inStarted, Boolean inFinish, Boolean inError)
+		{
+			if (inStarted)
+			{
+				m_LCCProcessType = inLCCProcessCallbackSteppingInfo->processType;
+				this.setIconID(getIconForProcess(m_LCCProcessType));
+			}
+			
+			this.setTitle(new string(inLCCProcessCallbackSteppingInfo->title));
+			this.setText(inError ? new string(inException->message) : new string(inLCCProcessCallbackSteppingInfo->text));
+			this.setProgressText(new string(inLCCProcessCallbackSteppingInfo->progressText));
+			this.setProgress(inLCCProcessCallbackSteppingInfo->progress);
+			
+			if (inFinish)
+			{
+				m_Succeeded  = !inError;
+				m_InProgress = false;
+				this.setButtonText("Close");
+				buttonClose.Enabled = true;
+				m_Parent.progressWindowFinishedDelegator();
+			}
+		}
 
         unsafe private void buttonClose_Click(System.Object sender, System.EventArgs e)
         {

@@ -44,7 +44,7 @@ namespace LCC2
         abstract public ELicenserListGUIController_WhatToSelect getModeWhatToSelect();        
 
 
-        public FormWithELicensersAndLicenses()
+        public unsafe FormWithELicensersAndLicenses()
             : base()
         {
             tableLayoutPanelELicenser = null;
@@ -52,6 +52,11 @@ namespace LCC2
             {
                 this.InitializeComponent();
                 this.initializeOwnComponent();
+                m_UpdateGUIDeviceListDelegateType = new UpdateGUIDeviceListDelegateType(this.updateGUIDeviceList);
+                m_DeviceListUpdateHasBegunDelegateType = new SimpleDelegatorNoParameter(this.deviceListUpdateHasBegun);
+                m_ErrorOccuredDuringDeviceListUpdateDelegateType = new ErrorOccuredDuringDeviceListUpdateDelegateType(this.errorOccuredDuringDeviceListUpdate);
+                this.FormClosing += new FormClosingEventHandler(this.event_FormClosing);
+                LCC2Facade.registerForm(this);
             }
             catch
             {
@@ -277,6 +282,16 @@ namespace LCC2
             this.PerformLayout();
         }
 
+        /// <summary>
+        /// Sets the header texts and the text shown while the device list is updated.
+        /// </summary>
+        protected void updateTexts()
+        {
+            this.labelELicenserView.Text = "eLicensers";
+            this.labelLicensesView.Text = "Licenses";
+            this.labelUpdating.Text = "Updating the eLicenser list...";
+        }
+
         public virtual void updateGUIDeviceList([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]bool inSLDUpdateNeeded)
         {
                 if (tableLayoutPanelELicenser != null)
@@ -417,6 +432,7 @@ namespace LCC2
 
         private void doDispose()
         {
+            LCC2Facade.unregisterForm(this);
             this.panelELicensers.Controls.Clear();
             actualSelectedLicenseList = null;
             if (tableLayoutPanelELicenser != null)
@@ -464,6 +480,21 @@ namespace LCC2
             }
         }
         private ErrorOccuredDuringDeviceListUpdateDelegateType m_ErrorOccuredDuringDeviceListUpdateDelegateType;
+
+        /// <summary>
+        /// Shows the error where the device list would be, and frees the copy the delegator made.
+        /// </summary>
+        protected unsafe virtual void errorOccuredDuringDeviceListUpdate(LCC2Exception* inException)
+        {
+            Label lLabelError = new Label();
+            lLabelError.Dock = DockStyle.Fill;
+            lLabelError.ForeColor = Color.Red;
+            lLabelError.TextAlign = ContentAlignment.MiddleCenter;
+            lLabelError.Text = new string(inException->message);
+            NativeFunctions.deleteException(inException);
+            panelELicensers.Controls.Clear();
+            panelELicensers.Controls.Add(lLabelError);
+        }
 
         protected delegate void UpdateGUIDeviceListDelegateType([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]bool inSLDUpdateNeeded);
         private UpdateGUIDeviceListDelegateType m_UpdateGUIDeviceListDelegateType;

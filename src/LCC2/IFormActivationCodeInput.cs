@@ -138,6 +138,29 @@ namespace LCC2
 
 			this.DisposeofNativeObjects();
 		}
+		
+		/// <summary>
+		/// The license description is not owned by the dialog, so only the pointer is dropped.
+		/// </summary>
+		unsafe private void DisposeofNativeObjects()
+		{
+			m_LicenseDescription = null;
+		}
+		
+		/// <summary>
+		/// Unlocks (inEnable) or locks the activation code input while a code is resolved;
+		/// inClear empties it.
+		/// </summary>
+		protected void SetActivationCode(Boolean inEnable, Boolean inClear)
+		{
+			m_InputLock = !inEnable;
+			maskedTextBoxAC.Enabled = inEnable;
+			
+			if (inClear)
+			{
+				AC = "";
+			}
+		}
 			
 		unsafe public sealed override void selectGrayELicenserGUIControllerBySerial(string inSerial)
 		{
@@ -257,6 +280,21 @@ namespace LCC2
 		// Handling the AC string events ////////////////////////////////////
 		
 		private unsafe delegate void ErrorOccuredWhileSolvingDelegateType(LCC2Exception * inException, LicenseDescription * inLicenseDescription);
+		
+		/// <summary>
+		/// Callable from any thread; dropped while the form is hidden. The handler runs later on the
+		/// UI thread, so it gets a copy of the exception, which it frees.
+		/// </summary>
+		unsafe public void errorOccuredWhileSolvingDelegator(LCC2Exception * inException, LicenseDescription * inLicenseDescription)
+		{
+			if (this.Visible)
+			{
+				object[] args = new object[2];
+				args[0] = (IntPtr) NativeFunctions.copyException(inException);
+				args[1] = (IntPtr) inLicenseDescription;
+				this.BeginInvoke(m_ErrorOccuredWhileSolvingDelegateType, args);
+			}
+		}
 		
 		unsafe public string AC
 		{
