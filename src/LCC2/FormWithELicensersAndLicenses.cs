@@ -486,15 +486,19 @@ namespace LCC2
         /// </summary>
         protected unsafe virtual void errorOccuredDuringDeviceListUpdate(LCC2Exception* inException)
         {
-            Label lLabelError = new Label();
-            lLabelError.Dock = DockStyle.Fill;
-            lLabelError.ForeColor = Color.Red;
-            lLabelError.TextAlign = ContentAlignment.MiddleCenter;
-            lLabelError.Text = new string(inException->message);
+            if (m_LabelDeviceListError == null)
+            {
+                m_LabelDeviceListError = new Label();
+                m_LabelDeviceListError.Dock = DockStyle.Fill;
+                m_LabelDeviceListError.ForeColor = Color.Red;
+                m_LabelDeviceListError.TextAlign = ContentAlignment.MiddleCenter;
+            }
+            m_LabelDeviceListError.Text = new string(inException->message);
             NativeFunctions.deleteException(inException);
             panelELicensers.Controls.Clear();
-            panelELicensers.Controls.Add(lLabelError);
+            panelELicensers.Controls.Add(m_LabelDeviceListError);
         }
+        private Label m_LabelDeviceListError;
 
         protected delegate void UpdateGUIDeviceListDelegateType([System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]bool inSLDUpdateNeeded);
         private UpdateGUIDeviceListDelegateType m_UpdateGUIDeviceListDelegateType;
