@@ -154,10 +154,7 @@ namespace LCC2
 						if (inLicenseDescription == null)
 								return;
 
-						if (inLicenseDescription->amountOfElements > 0)
-								this.m_ActualLicenseGUIController = new CollectionLicenseGUIController(null, inLicenseDescription, inLicenseDescription->activated);
-						else
-								this.m_ActualLicenseGUIController = new LicenseGUIController(null, inLicenseDescription, inLicenseDescription->activated);
+						this.m_ActualLicenseGUIController = LicenseGUIController.create(null, inLicenseDescription);
 						this.m_ActualLicenseGUIController.Width = this.panelLicense.ClientSize.Width;
 						this.panelLicense.Controls.Add(this.m_ActualLicenseGUIController);
 				}

@@ -105,29 +105,35 @@ namespace LCC2
             while (true)
             {
                 bool lRequested = s_UpdateRequested.WaitOne(1000);
-                string lText;
+                string lText = null;
+                Exception lReadError = null;
                 try
                 {
                     lText = ELicenserDevices.readDeviceFile();
                 }
                 catch (Exception lException)
                 {
-                    lText = "\0" + lException.Message;
+                    lReadError = lException;
                 }
 
-                string lLastText;
+                string lState = lReadError == null ? lText : "\0" + lReadError.Message;
+                string lLastState;
                 lock (s_Lock)
                 {
                     readFirstDeviceList();
-                    lLastText = s_DeviceFileText;
-                    s_DeviceFileText = lText;
+                    lLastState = s_DeviceFileText;
+                    s_DeviceFileText = lState;
                 }
-                if (lRequested || lText != lLastText)
-                    updateDeviceList();
+                if (lRequested || lState != lLastState)
+                    updateDeviceList(lText, lReadError);
             }
         }
 
-        private static unsafe void updateDeviceList()
+        /// <summary>
+        /// Builds the list from inText, the device file just read, or reports inReadError when it
+        /// could not be read.
+        /// </summary>
+        private static unsafe void updateDeviceList(string inText, Exception inReadError)
         {
             List<FormWithELicensersAndLicenses> lForms;
             bool lSLDUpdateNeeded;
@@ -144,8 +150,10 @@ namespace LCC2
             LCC2Exception lError;
             try
             {
+                if (inReadError != null)
+                    throw inReadError;
                 uint lAmount;
-                ELicenserDescription* lDescriptions = ELicenserDevices.parseDevices(ELicenserDevices.readDeviceFile(), out lAmount);
+                ELicenserDescription* lDescriptions = ELicenserDevices.parseDevices(inText, out lAmount);
                 lock (s_Lock)
                 {
                     s_ELicenserDescriptions = lDescriptions;

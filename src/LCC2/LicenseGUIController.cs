@@ -26,6 +26,16 @@ namespace LCC2
         }
 
         /// <summary>
+        /// The control for inThisLicense: a CollectionLicenseGUIController for a bundle.
+        /// </summary>
+        public static unsafe LicenseGUIController create(LicenseGUIMainFormController inLicenseGUIMainFormController, LicenseDescription* inThisLicense)
+        {
+            if (inThisLicense->amountOfElements > 0)
+                return new CollectionLicenseGUIController(inLicenseGUIMainFormController, inThisLicense, inThisLicense->activated);
+            return new LicenseGUIController(inLicenseGUIMainFormController, inThisLicense, inThisLicense->activated);
+        }
+
+        /// <summary>
         /// Height of one license row.
         /// </summary>
         public virtual float getControlHeight()

@@ -27,10 +27,7 @@ namespace LCC2
             m_RealSerial = inRealSerial;
             m_BackgroundIfSelected = (Image)LCC2WinResourceManager.getObject("LicenseBackgroundIfSelected");
 
-            if (inThisLicense->amountOfElements > 0)
-                m_LicenseGUIController = new CollectionLicenseGUIController(this, inThisLicense, inThisLicense->activated);
-            else
-                m_LicenseGUIController = new LicenseGUIController(this, inThisLicense, inThisLicense->activated);
+            m_LicenseGUIController = LicenseGUIController.create(this, inThisLicense);
             m_LicenseGUIController.Resize += new EventHandler(this.event_Resize);
             m_LicenseGUIController.Click += new EventHandler(this.event_Click);
         }
