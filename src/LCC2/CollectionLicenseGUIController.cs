@@ -165,6 +165,7 @@ namespace LCC2
             }
 
             // release
+            lDrawGraphics.Dispose();
             lMyBrush.Dispose();
         }
 

@@ -60,11 +60,14 @@ namespace LCC2
 
                 lSlushColor = Color.LightGray;
                 // Line runs along the last pixel row of the bitmap.
-                lDrawGraphics.DrawLine(new Pen(lSlushColor), 0, lHeight - 1, this.m_LicenseGUIController.Width, lHeight - 1);
+                Pen lSlushPen = new Pen(lSlushColor);
+                lDrawGraphics.DrawLine(lSlushPen, 0, lHeight - 1, this.m_LicenseGUIController.Width, lHeight - 1);
+                lSlushPen.Dispose();
                 // /BackgroundImg (re-)drawing
             }
 
             // release
+            lDrawGraphics.Dispose();
             lMyBrush.Dispose();
             // /BackgroundImg
         }
